@@ -1,0 +1,48 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class StartMenu : MonoBehaviour
+{
+    public UnityEngine.UI.Image[] buttons; 
+    public int currentButton = 0;
+
+    private void Start() 
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Only the selected entry is recolored here.
+        buttons[currentButton].color = Color.red;
+
+        // The raw axis is read every frame, so holding a direction moves one entry per frame.
+        if(Input.GetAxisRaw("Vertical") > 0)
+        {
+
+            if(currentButton == 0)
+            {
+                // Selection wraps across indices 0 to 3, so buttons needs at least four entries.
+                // Up from 0 goes to 3.
+                currentButton = 3; 
+            }
+            else 
+            {
+                currentButton--; 
+            }
+        }
+
+        if(Input.GetAxisRaw("Vertical") < 0)
+        {
+            if (currentButton == 3)
+            {
+                currentButton = 0;
+            }
+            else
+            {
+                currentButton++;
+            }
+        }
+    }
+}
