@@ -14,7 +14,11 @@ public class StartMenu : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Only the selected entry is recolored here.
+        // The other entries go back to white, so only the selected one shows red.
+        foreach (UnityEngine.UI.Image button in buttons)
+        {
+            button.color = Color.white;
+        }
         buttons[currentButton].color = Color.red;
 
         // The raw axis is read every frame, so holding a direction moves one entry per frame.
