@@ -44,7 +44,7 @@ namespace UnityEngine
             contacts.Clear();
             routines.Clear();
             SceneManager.Clear();
-            Input.Set(new string[0], null);
+            Input.Clear();
             Application.quitRequested = false;
             Time.timeScale = 1;
             frame = 0;

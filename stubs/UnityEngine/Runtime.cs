@@ -31,6 +31,16 @@ namespace UnityEngine
             axes = axisValues == null ? new Dictionary<string, float>() : new Dictionary<string, float>(axisValues);
         }
 
+        /// <summary>
+        /// Nothing held now or in the frame before.
+        /// </summary>
+        internal static void Clear()
+        {
+            Set(new string[0], null);
+            thisFrame.Clear();
+            lastFrame.Clear();
+        }
+
         internal static void NextFrame()
         {
             lastFrame = thisFrame;
