@@ -57,8 +57,16 @@ namespace UnityEngine
         /// </summary>
         public static void MakePrefab(GameObject prefab)
         {
-            prefab.inScene = false;
-            objects.Remove(prefab);
+            TakeOut(prefab);
+        }
+
+        /// <summary>
+        /// The object is no longer in the scene: not live, not found, not stepped.
+        /// </summary>
+        internal static void TakeOut(GameObject gone)
+        {
+            gone.inScene = false;
+            objects.Remove(gone);
         }
 
         /// <summary>
@@ -125,7 +133,7 @@ namespace UnityEngine
         /// </summary>
         private static List<MonoBehaviour> Behaviours()
         {
-            return objects.Where(o => o.live).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+            return Object.FindObjectsOfType<MonoBehaviour>().ToList();
         }
 
         /// <summary>
@@ -171,7 +179,7 @@ namespace UnityEngine
         /// </summary>
         private static void Physics()
         {
-            List<BoxCollider> boxes = objects.Where(o => o.live).SelectMany(o => o.components).OfType<BoxCollider>().Where(c => c.enabled).ToList();
+            List<BoxCollider> boxes = Object.FindObjectsOfType<BoxCollider>().Where(c => c.enabled).ToList();
             Dictionary<(BoxCollider, BoxCollider), bool> touching = new Dictionary<(BoxCollider, BoxCollider), bool>();
             for (int i = 0; i < boxes.Count; i++)
             {
@@ -208,11 +216,7 @@ namespace UnityEngine
         {
             foreach ((BoxCollider self, BoxCollider other) in new[] { pair, (pair.Item2, pair.Item1) })
             {
-                object argument = trigger ? other : new Collision { collider = other };
-                foreach (MonoBehaviour behaviour in self.gameObject.components.OfType<MonoBehaviour>().ToList())
-                {
-                    Send(behaviour, message, argument);
-                }
+                self.gameObject.Message(message, trigger ? other : new Collision { collider = other });
             }
         }
 

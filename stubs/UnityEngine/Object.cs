@@ -50,8 +50,7 @@ namespace UnityEngine
             Engine.Trace("destroy " + obj.name);
             foreach (GameObject gone in Engine.objects.Where(o => o.transform.IsUnder(obj.transform)).ToList())
             {
-                gone.inScene = false;
-                Engine.objects.Remove(gone);
+                Engine.TakeOut(gone);
             }
         }
 
@@ -194,9 +193,14 @@ namespace UnityEngine
         /// </summary>
         public void SendMessage(string methodName)
         {
+            Message(methodName, null);
+        }
+
+        internal void Message(string methodName, object argument)
+        {
             foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToList())
             {
-                Engine.Send(behaviour, methodName, null);
+                Engine.Send(behaviour, methodName, argument);
             }
         }
 

@@ -46,8 +46,7 @@ namespace UnityEngine.SceneManagement
             pending = null;
             foreach (GameObject gone in Engine.objects.Where(o => !Kept(o.transform)).ToList())
             {
-                gone.inScene = false;
-                Engine.objects.Remove(gone);
+                Engine.TakeOut(gone);
             }
             build();
             Engine.Wake();
