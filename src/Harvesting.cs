@@ -13,6 +13,14 @@ public class Harvesting : MonoBehaviour
     public float maxHarvestTime;
     public float currentHarvestTimer;
     public bool harvesting;
+    private bool pressOneWaiting;
+    private bool releaseOneWaiting;
+    private bool pressTwoWaiting;
+    private bool releaseTwoWaiting;
+    private bool pressOne;
+    private bool releaseOne;
+    private bool pressTwo;
+    private bool releaseTwo;
 
     // Update is called once per frame
     void Update()
@@ -39,11 +47,29 @@ public class Harvesting : MonoBehaviour
             currentHarvestTimer = 0;
             Instantiate(harvestResource, new Vector3(spawnLocation.transform.position.x, spawnLocation.transform.position.y, spawnLocation.transform.position.z), Quaternion.identity);
         }
+
+        // Button events are read every frame and wait for the next physics step, which alone sees
+        // them.
+        pressOneWaiting |= Input.GetButtonDown("Harvest1");
+        releaseOneWaiting |= Input.GetButtonUp("Harvest1");
+        pressTwoWaiting |= Input.GetButtonDown("Harvest2");
+        releaseTwoWaiting |= Input.GetButtonUp("Harvest2");
+    }
+
+    void FixedUpdate()
+    {
+        pressOne = pressOneWaiting;
+        releaseOne = releaseOneWaiting;
+        pressTwo = pressTwoWaiting;
+        releaseTwo = releaseTwoWaiting;
+        pressOneWaiting = false;
+        releaseOneWaiting = false;
+        pressTwoWaiting = false;
+        releaseTwoWaiting = false;
     }
 
     /// <summary>
-    /// Either player can start a harvest, but the button events are only seen on frames when this
-    /// trigger reports them.
+    /// Either player can start a harvest with a press inside the trigger.
     /// </summary>
     void OnTriggerStay(Collider other)
     {
@@ -51,12 +77,12 @@ public class Harvesting : MonoBehaviour
             if (other.gameObject.tag == "PickUpPlayerOne")
             {
 
-                if (Input.GetButtonDown("Harvest1"))
+                if (pressOne)
                 {
                     harvesting = true;
                 }
 
-                if (Input.GetButtonUp("Harvest1"))
+                if (releaseOne)
                 {
                     harvesting = false;
                 }
@@ -65,12 +91,12 @@ public class Harvesting : MonoBehaviour
             if (other.gameObject.tag == "PickUpPlayerTwo")
             {
 
-                if (Input.GetButtonDown("Harvest2"))
+                if (pressTwo)
                 {
                     harvesting = true;
                 }
 
-                if (Input.GetButtonUp("Harvest2"))
+                if (releaseTwo)
                 {
                     harvesting = false;
                 }

@@ -16,6 +16,10 @@ public class Resource : MonoBehaviour
     private PlayerController2 playerTwoStamina;
     private BoxCollider myBC;
     private AudioManager aM;
+    private bool fireOneWaiting;
+    private bool fireTwoWaiting;
+    private bool fireOnePressed;
+    private bool fireTwoPressed;
 
     void Awake()
     {
@@ -44,6 +48,18 @@ public class Resource : MonoBehaviour
         {
             gameObject.transform.position = pickUpPlayerTwo.position;
         }
+
+        // A press is read every frame and waits for the next physics step, which alone sees it.
+        fireOneWaiting |= Input.GetButtonDown("Fire1");
+        fireTwoWaiting |= Input.GetButtonDown("Fire2");
+    }
+
+    void FixedUpdate()
+    {
+        fireOnePressed = fireOneWaiting;
+        fireTwoPressed = fireTwoWaiting;
+        fireOneWaiting = false;
+        fireTwoWaiting = false;
     }
 
     void OnTriggerStay(Collider other)
@@ -56,7 +72,7 @@ public class Resource : MonoBehaviour
                 interactingPlayer = other.GetComponent<ResourcePickUp>();
 
                 // A battery is eaten only when the hands are empty. A carried item blocks it.
-                if(gameObject.tag == "Battery" && Input.GetButtonDown("Fire1") && interactingPlayer.GetOccupied() == false)
+                if(gameObject.tag == "Battery" && fireOnePressed && interactingPlayer.GetOccupied() == false)
                 {
                     aM.PlaySound("Charge");
                     playerOneStamina.Eat();
@@ -64,7 +80,7 @@ public class Resource : MonoBehaviour
                     Destroy(gameObject);
                 }
 
-                else if (Input.GetButtonDown("Fire1") && interactingPlayer.GetOccupied() == false)
+                else if (fireOnePressed && interactingPlayer.GetOccupied() == false)
                 {
                     aM.PlaySound("Pick");
                     pickedUpOne = true;
@@ -82,14 +98,14 @@ public class Resource : MonoBehaviour
 
                 // Carrots are player two's food. For player one they fall into the normal pickup
                 // branch.
-                if (gameObject.tag == "Carrot" && Input.GetButtonDown("Fire2") && interactingPlayer2.GetOccupied() == false)
+                if (gameObject.tag == "Carrot" && fireTwoPressed && interactingPlayer2.GetOccupied() == false)
                 {
                     aM.PlaySound("Eat");
                     playerTwoStamina.Eat();
                     Destroy(gameObject);
                 }
 
-                else if (Input.GetButtonDown("Fire2") && interactingPlayer2.GetOccupied() == false)
+                else if (fireTwoPressed && interactingPlayer2.GetOccupied() == false)
                 {
                     aM.PlaySound("Pick");
                     pickedUpTwo = true;

@@ -21,6 +21,8 @@ public class ResourcePickUp : MonoBehaviour
     public GameObject metalIngot;
     public GameObject bridge;
     private AudioManager aM;
+    private bool fireWaiting;
+    private bool firePressed;
     public GameObject woodUI;
     public GameObject metalUI;
     public GameObject plenchUI;
@@ -68,7 +70,7 @@ public class ResourcePickUp : MonoBehaviour
 
             // This is the same Fire1 press that Resource uses for pickup. The 0.3s delay keeps a
             // pickup from being dropped in the same frame.
-            if (Input.GetButtonDown("Fire1"))
+            if (firePressed)
             {
                 aM.PlaySound("Drop");
                 carriedScript.PutDown();
@@ -84,6 +86,17 @@ public class ResourcePickUp : MonoBehaviour
                 plenchUI.SetActive(false);
             }
         }
+
+        // A press waits for the next physics step, so a station or tube takes it before a plain
+        // drop does.
+        firePressed = false;
+        fireWaiting |= Input.GetButtonDown("Fire1");
+    }
+
+    void FixedUpdate()
+    {
+        firePressed |= fireWaiting;
+        fireWaiting = false;
     }
 
     /// <summary>
@@ -130,7 +143,7 @@ public class ResourcePickUp : MonoBehaviour
                 // the carried log.
                 if (other.gameObject.tag == "WoodStation")
                 {
-                    if (Input.GetButtonDown("Fire1"))
+                    if (firePressed)
                     {
                         aM.PlaySound("Drop");
                         // The spawned piece is a new object with identity rotation. The carried
@@ -152,7 +165,7 @@ public class ResourcePickUp : MonoBehaviour
 
                 else if (other.gameObject.tag == "TubeOne")
                 {
-                    if (Input.GetButtonDown("Fire1"))
+                    if (firePressed)
                     {
                         aM.PlaySound("Drop");
                         // PutDown re-enables the collider and stops the item following the pickup
@@ -174,7 +187,7 @@ public class ResourcePickUp : MonoBehaviour
 
                 else if (other.gameObject.tag == "TubeTwo")
                 {
-                    if (Input.GetButtonDown("Fire1"))
+                    if (firePressed)
                     {
                         aM.PlaySound("Drop");
                         carriedScript.PutDown();
@@ -200,7 +213,7 @@ public class ResourcePickUp : MonoBehaviour
                 // station.
                 if (other.gameObject.tag == "MetalStation")
                 {
-                    if (Input.GetButtonDown("Fire1"))
+                    if (firePressed)
                     {
                         aM.PlaySound("Drop");
                         // The ingot is spawned at metalSpawn's position with identity rotation.
@@ -219,7 +232,7 @@ public class ResourcePickUp : MonoBehaviour
 
                 else if (other.gameObject.tag == "TubeOne")
                 {
-                    if (Input.GetButtonDown("Fire1"))
+                    if (firePressed)
                     {
                         aM.PlaySound("Drop");
                         carriedScript.PutDown();
@@ -237,7 +250,7 @@ public class ResourcePickUp : MonoBehaviour
 
                 else if (other.gameObject.tag == "TubeTwo")
                 {
-                    if (Input.GetButtonDown("Fire1"))
+                    if (firePressed)
                     {
                         aM.PlaySound("Drop");
                         carriedScript.PutDown();
@@ -264,7 +277,7 @@ public class ResourcePickUp : MonoBehaviour
                     // materials to arrive is only recorded.
                     if(other.gameObject.GetComponent<BridgeBuilders>().hasMetal == true)
                     {
-                        if (Input.GetButtonDown("Fire1"))
+                        if (firePressed)
                         {
                             aM.PlaySound("Chain");
                             // This completes a piece at the left spawn point. The stored metal is
@@ -286,7 +299,7 @@ public class ResourcePickUp : MonoBehaviour
                         }
                     }
 
-                   else if (Input.GetButtonDown("Fire1"))
+                   else if (firePressed)
                    {
                         aM.PlaySound("Drop");
                         // The item is consumed and only the flag remains, so stored material is
@@ -310,7 +323,7 @@ public class ResourcePickUp : MonoBehaviour
                     // bridgeSpawnRight.
                     if (other.gameObject.GetComponent<BridgeBuilders>().hasMetal == true)
                     {
-                        if (Input.GetButtonDown("Fire1"))
+                        if (firePressed)
                         {
                             aM.PlaySound("Chain");
                             Instantiate(bridge, new Vector3(bridgeSpawnRight.transform.position.x, bridgeSpawnRight.transform.position.y, bridgeSpawnRight.transform.position.z), Quaternion.identity);
@@ -327,7 +340,7 @@ public class ResourcePickUp : MonoBehaviour
                         }
                     }
 
-                    else if (Input.GetButtonDown("Fire1"))
+                    else if (firePressed)
                     {
                         aM.PlaySound("Drop");
                         other.gameObject.GetComponent<BridgeBuilders>().hasWood = true;
@@ -345,7 +358,7 @@ public class ResourcePickUp : MonoBehaviour
 
                 else if (other.gameObject.tag == "TubeOne")
                 {
-                    if (Input.GetButtonDown("Fire1"))
+                    if (firePressed)
                     {
                         aM.PlaySound("Drop");
                         carriedScript.PutDown();
@@ -363,7 +376,7 @@ public class ResourcePickUp : MonoBehaviour
 
                 else if (other.gameObject.tag == "TubeTwo")
                 {
-                    if (Input.GetButtonDown("Fire1"))
+                    if (firePressed)
                     {
                         aM.PlaySound("Drop");
                         carriedScript.PutDown();
@@ -388,9 +401,9 @@ public class ResourcePickUp : MonoBehaviour
                 {
                     if (other.gameObject.GetComponent<BridgeBuilders>().hasWood == true)
                     {
-                        if (Input.GetButtonDown("Fire1"))
+                        if (firePressed)
                         {
-                            aM.PlaySound("Drop");
+                            aM.PlaySound("Chain");
                             Instantiate(bridge, new Vector3(bridgeSpawnLeft.transform.position.x, bridgeSpawnLeft.transform.position.y, bridgeSpawnLeft.transform.position.z), Quaternion.identity);
                             occupied = false;
                             carriedScript = null;
@@ -407,7 +420,7 @@ public class ResourcePickUp : MonoBehaviour
                         }
                     }
 
-                    else if (Input.GetButtonDown("Fire1"))
+                    else if (firePressed)
                     {
                         aM.PlaySound("Drop");
                         // Only the flag is kept. A second metal before any wood is consumed
@@ -429,9 +442,9 @@ public class ResourcePickUp : MonoBehaviour
                 {
                     if (other.gameObject.GetComponent<BridgeBuilders>().hasWood == true)
                     {
-                        if (Input.GetButtonDown("Fire1"))
+                        if (firePressed)
                         {
-                            aM.PlaySound("Drop");
+                            aM.PlaySound("Chain");
                             Instantiate(bridge, new Vector3(bridgeSpawnRight.transform.position.x, bridgeSpawnRight.transform.position.y, bridgeSpawnRight.transform.position.z), Quaternion.identity);
                             occupied = false;
                             carriedScript = null;
@@ -446,7 +459,7 @@ public class ResourcePickUp : MonoBehaviour
                         }
                     }
 
-                    else if (Input.GetButtonDown("Fire1"))
+                    else if (firePressed)
                     {
                         aM.PlaySound("Drop");
                         other.gameObject.GetComponent<BridgeBuilders>().hasMetal = true;
@@ -464,7 +477,7 @@ public class ResourcePickUp : MonoBehaviour
 
                 else if (other.gameObject.tag == "TubeOne")
                 {
-                    if (Input.GetButtonDown("Fire1"))
+                    if (firePressed)
                     {
                         aM.PlaySound("Drop");
                         carriedScript.PutDown();
@@ -482,7 +495,7 @@ public class ResourcePickUp : MonoBehaviour
 
                 else if (other.gameObject.tag == "TubeTwo")
                 {
-                    if (Input.GetButtonDown("Fire1"))
+                    if (firePressed)
                     {
                         aM.PlaySound("Drop");
                         carriedScript.PutDown();
@@ -505,7 +518,7 @@ public class ResourcePickUp : MonoBehaviour
                 // looked up on it or its parents.
                 if(other.gameObject.tag == "BrokenBridge")
                 {
-                    if (Input.GetButtonDown("Fire1"))
+                    if (firePressed)
                     {
                         aM.PlaySound("Drop");
                         // The swap happens before the item is destroyed. Placing again on the same
@@ -528,7 +541,7 @@ public class ResourcePickUp : MonoBehaviour
 
             else if (other.gameObject.tag == "TubeOne")
             {
-                if (Input.GetButtonDown("Fire1"))
+                if (firePressed)
                 {
                     aM.PlaySound("Drop");
                     carriedScript.PutDown();
@@ -548,7 +561,7 @@ public class ResourcePickUp : MonoBehaviour
 
             else if (other.gameObject.tag == "TubeTwo")
             {
-                if (Input.GetButtonDown("Fire1"))
+                if (firePressed)
                 {
                     aM.PlaySound("Drop");
                     carriedScript.PutDown();

@@ -30,6 +30,8 @@ public class ResourcePickUp2 : MonoBehaviour
     public GameObject bridge;
 
     AudioManager aM;
+    bool fireWaiting;
+    bool firePressed;
 
     [Header("UI Elements")]
     public GameObject woodUI; 
@@ -80,7 +82,7 @@ public class ResourcePickUp2 : MonoBehaviour
                 }
 
                 //Drops object on Button Press
-                if (Input.GetButtonDown("Fire2"))
+                if (firePressed)
                 {
                     aM.PlaySound("Drop");
 
@@ -107,6 +109,17 @@ public class ResourcePickUp2 : MonoBehaviour
 
             }
         }
+
+        // A press waits for the next physics step, so a station or tube takes it before a plain
+        // drop does.
+        firePressed = false;
+        fireWaiting |= Input.GetButtonDown("Fire2");
+    }
+
+    void FixedUpdate()
+    {
+        firePressed |= fireWaiting;
+        fireWaiting = false;
     }
 
     /// <summary>
@@ -152,7 +165,7 @@ public class ResourcePickUp2 : MonoBehaviour
                 // with rotation reset.
                 if (other.gameObject.tag == "WoodStation")
                 {
-                    if (Input.GetButtonDown("Fire2"))
+                    if (firePressed)
                     {
                         aM.PlaySound("Drop");
 
@@ -174,7 +187,7 @@ public class ResourcePickUp2 : MonoBehaviour
                 // of these branches runs per contact.
                 if (other.gameObject.tag == "TubeOne")
                 {
-                    if (Input.GetButtonDown("Fire2"))
+                    if (firePressed)
                     {
                         aM.PlaySound("Drop");
 
@@ -195,7 +208,7 @@ public class ResourcePickUp2 : MonoBehaviour
                 }
                 else if (other.gameObject.tag == "TubeTwo")
                 {
-                    if (Input.GetButtonDown("Fire2"))
+                    if (firePressed)
                     {
                         aM.PlaySound("Drop");
 
@@ -223,7 +236,7 @@ public class ResourcePickUp2 : MonoBehaviour
                 // A MetalStation consumes Metal-tagged ore and spawns a metalIngot at metalSpawn.
                 if (other.gameObject.tag == "MetalStation")
                 {
-                    if (Input.GetButtonDown("Fire2"))
+                    if (firePressed)
                     {
                         aM.PlaySound("Drop");
 
@@ -243,7 +256,7 @@ public class ResourcePickUp2 : MonoBehaviour
                 }
                 if (other.gameObject.tag == "TubeOne")
                 {
-                    if (Input.GetButtonDown("Fire2"))
+                    if (firePressed)
                     {
                         aM.PlaySound("Drop");
 
@@ -262,7 +275,7 @@ public class ResourcePickUp2 : MonoBehaviour
                 }
                 else if (other.gameObject.tag == "TubeTwo")
                 {
-                    if (Input.GetButtonDown("Fire2"))
+                    if (firePressed)
                     {
                         aM.PlaySound("Drop");
 
@@ -293,9 +306,9 @@ public class ResourcePickUp2 : MonoBehaviour
                     // The tagged builder object must carry a BridgeBuilders component.
                     if (other.gameObject.GetComponent<BridgeBuilders>().hasMetal == true)
                     {
-                        if (Input.GetButtonDown("Fire2"))
+                        if (firePressed)
                         {
-                            aM.PlaySound("Drop");
+                            aM.PlaySound("Chain");
 
                             // The bridge piece spawns at bridgeSpawnLeft, not at the builder
                             // itself.
@@ -319,7 +332,7 @@ public class ResourcePickUp2 : MonoBehaviour
                     {
                         // If hasWood is already true, the second worked wood is still destroyed
                         // and the flag simply stays true.
-                        if (Input.GetButtonDown("Fire2"))
+                        if (firePressed)
                         {
                             aM.PlaySound("Drop");
 
@@ -341,9 +354,9 @@ public class ResourcePickUp2 : MonoBehaviour
                     // The right builder mirrors the left one, but spawns at bridgeSpawnRight.
                     if (other.gameObject.GetComponent<BridgeBuilders>().hasMetal == true)
                     {
-                        if (Input.GetButtonDown("Fire2"))
+                        if (firePressed)
                         {
-                            aM.PlaySound("Drop");
+                            aM.PlaySound("Chain");
 
                             Instantiate(bridge, new Vector3(bridgeSpawnRight.transform.position.x, bridgeSpawnRight.transform.position.y, bridgeSpawnRight.transform.position.z), Quaternion.identity);
                             occupied = false;
@@ -361,7 +374,7 @@ public class ResourcePickUp2 : MonoBehaviour
                     }
                     else
                     {
-                        if (Input.GetButtonDown("Fire2"))
+                        if (firePressed)
                         {
                             aM.PlaySound("Drop");
 
@@ -383,7 +396,7 @@ public class ResourcePickUp2 : MonoBehaviour
                 // Tubes are checked after the builders and work for worked wood too.
                 if (other.gameObject.tag == "TubeOne")
                 {
-                    if (Input.GetButtonDown("Fire2"))
+                    if (firePressed)
                     {
                         aM.PlaySound("Drop");
 
@@ -402,7 +415,7 @@ public class ResourcePickUp2 : MonoBehaviour
                 }
                 else if (other.gameObject.tag == "TubeTwo")
                 {
-                    if (Input.GetButtonDown("Fire2"))
+                    if (firePressed)
                     {
                         aM.PlaySound("Drop");
 
@@ -432,7 +445,7 @@ public class ResourcePickUp2 : MonoBehaviour
                 {
                     if (other.gameObject.GetComponent<BridgeBuilders>().hasWood == true)
                     {
-                        if (Input.GetButtonDown("Fire2"))
+                        if (firePressed)
                         {
                             // The Chain sound plays only when a bridge piece is completed. Storing
                             // plays Drop.
@@ -456,7 +469,7 @@ public class ResourcePickUp2 : MonoBehaviour
                     }
                     else
                     {
-                        if (Input.GetButtonDown("Fire2"))
+                        if (firePressed)
                         {
                             aM.PlaySound("Drop");
 
@@ -479,7 +492,7 @@ public class ResourcePickUp2 : MonoBehaviour
                     // The right builder mirrors the left one for worked metal.
                     if (other.gameObject.GetComponent<BridgeBuilders>().hasWood == true)
                     {
-                        if (Input.GetButtonDown("Fire2"))
+                        if (firePressed)
                         {
                             aM.PlaySound("Chain");
 
@@ -499,7 +512,7 @@ public class ResourcePickUp2 : MonoBehaviour
                     }
                     else
                     {
-                        if (Input.GetButtonDown("Fire2"))
+                        if (firePressed)
                         {
                             aM.PlaySound("Drop");
 
@@ -519,7 +532,7 @@ public class ResourcePickUp2 : MonoBehaviour
                 // Worked metal can also be sent between the tubes.
                 if (other.gameObject.tag == "TubeOne")
                 {
-                    if (Input.GetButtonDown("Fire2"))
+                    if (firePressed)
                     {
                         aM.PlaySound("Drop");
 
@@ -538,7 +551,7 @@ public class ResourcePickUp2 : MonoBehaviour
                 }
                 else if (other.gameObject.tag == "TubeTwo")
                 {
-                    if (Input.GetButtonDown("Fire2"))
+                    if (firePressed)
                     {
                         aM.PlaySound("Drop");
 
@@ -566,7 +579,7 @@ public class ResourcePickUp2 : MonoBehaviour
                 // because this branch catches every BridgePiece.
                 if (other.gameObject.tag == "BrokenBridge")
                 {
-                    if (Input.GetButtonDown("Fire2"))
+                    if (firePressed)
                     {
                         aM.PlaySound("Drop");
 
@@ -591,7 +604,7 @@ public class ResourcePickUp2 : MonoBehaviour
             {
                 // This is reached only for carried tags other than the five handled above, so
                 // those items can still use the tubes.
-                if (Input.GetButtonDown("Fire2"))
+                if (firePressed)
                 {
                     aM.PlaySound("Drop");
 
@@ -610,7 +623,7 @@ public class ResourcePickUp2 : MonoBehaviour
             }
             else if (other.gameObject.tag == "TubeTwo")
             {
-                if (Input.GetButtonDown("Fire2"))
+                if (firePressed)
                 {
                     aM.PlaySound("Drop");
 

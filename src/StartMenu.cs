@@ -5,6 +5,7 @@ public class StartMenu : MonoBehaviour
 {
     public UnityEngine.UI.Image[] buttons; 
     public int currentButton = 0;
+    private float lastVertical;
 
     private void Start() 
     {
@@ -21,8 +22,8 @@ public class StartMenu : MonoBehaviour
         }
         buttons[currentButton].color = Color.red;
 
-        // The raw axis is read every frame, so holding a direction moves one entry per frame.
-        if(Input.GetAxisRaw("Vertical") > 0)
+        // A direction moves one entry when it is pressed, not again while it is held.
+        if(Input.GetAxisRaw("Vertical") > 0 && lastVertical <= 0)
         {
 
             if(currentButton == 0)
@@ -37,7 +38,7 @@ public class StartMenu : MonoBehaviour
             }
         }
 
-        if(Input.GetAxisRaw("Vertical") < 0)
+        if(Input.GetAxisRaw("Vertical") < 0 && lastVertical >= 0)
         {
             if (currentButton == 3)
             {
@@ -48,5 +49,6 @@ public class StartMenu : MonoBehaviour
                 currentButton++;
             }
         }
+        lastVertical = Input.GetAxisRaw("Vertical");
     }
 }

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -22,8 +23,13 @@ public class HandsTests
     {
         Play.Level();
         Harvesting rock = Play.Find("OreRock").GetComponent<Harvesting>();
-        Play.Lines("Harvest2 *50", "");
+        Play.Lines("Harvest2 *50", "", "");
         Assert.Equal(0, rock.currentHarvestTimer);
+        Play.Lines("Harvest2 *50");
+        Input.Set(new string[0], null);
+        Engine.Step(0);
+        Play.Lines("");
+        Assert.False(rock.harvesting);
 
         Play.Lines("Harvest2 *10");
         Play.Until("Harvest2 Vertical2=1", () => !rock.harvesting);
@@ -36,10 +42,10 @@ public class HandsTests
     {
         Play.Level();
         ResourcePickUp hands = Play.Find("PickUpPlayerOne").GetComponent<ResourcePickUp>();
-        Play.Lines("Harvest1 *101", "", "Fire1");
+        Play.Lines("Harvest1 *101", "", "Fire1", "");
         Transform wood = Play.Find("Wood(Clone)").transform;
         Assert.Contains("play Pick", Play.trace.ToString());
-        Play.Lines("*14", "Fire1", "*20", "Vertical=1 *20");
+        Play.Lines("*13", "Fire1", "*20", "Vertical=1 *20");
         Assert.Equal(hands.transform.position, wood.position);
         Assert.True(hands.woodUI.activeSelf);
 
@@ -62,7 +68,7 @@ public class HandsTests
         Play.Until("Vertical=1 Vertical2=1", () => one.transform.position.z > 2.5f);
         Assert.Equal(Play.Find("PickUpPlayerOne").transform.position, carrot.transform.position);
 
-        Play.Lines("Fire1 Fire2");
+        Play.Lines("Fire1 Fire2", "");
         Assert.NotNull(Play.Find("Battery"));
         Assert.True(one.currentStamina < 10);
         Assert.Null(Play.Find("Carrot"));
@@ -71,12 +77,47 @@ public class HandsTests
     }
 
     [Fact]
+    public void APressIsEatenOnceByTheNextPhysicsStepOfAnyFrame()
+    {
+        Play.Level();
+        Play.Until("Vertical=1 Vertical2=1", () => Play.Find("PlayerOne").transform.position.z > 2.5f);
+        Input.Set(new[] { "Fire1" }, null);
+        Engine.Step(0);
+        Play.Lines("");
+        Assert.Null(Play.Find("Battery"));
+
+        Input.Set(new[] { "Fire2" }, null);
+        Engine.Step(2);
+        Input.Set(new string[0], null);
+        Engine.Step(2);
+        Assert.Null(Play.Find("Carrot"));
+        Assert.Single(Regex.Matches(Play.trace.ToString(), "play Eat"));
+    }
+
+    [Fact]
+    public void StationsTakeAPressMadeOnAFrameWithoutAPhysicsStep()
+    {
+        Play.Level();
+        Play.Give(Play.Find("Tree").GetComponent<Harvesting>().harvestResource, "PickUpPlayerOne");
+        Play.Give(Play.Find("OreRock").GetComponent<Harvesting>().harvestResource, "PickUpPlayerTwo");
+        Play.Lines("Fire1 Fire2", "*20");
+        Play.Until("Vertical=1 Vertical2=1", () => Play.Find("PlayerOne").transform.position.z > 6);
+        Input.Set(new[] { "Fire1", "Fire2" }, null);
+        Engine.Step(0);
+        Play.Lines("");
+        Assert.Null(Play.Find("Wood(Clone)"));
+        Assert.Null(Play.Find("Metal(Clone)"));
+        Assert.NotNull(Play.Find("WorkedWood(Clone)"));
+        Assert.NotNull(Play.Find("WorkedMetal(Clone)"));
+    }
+
+    [Fact]
     public void PlayerOneTurnsWoodIntoAWorkedPieceAtTheWoodStation()
     {
         Play.Level();
         Play.Lines("Harvest1 *101", "", "Fire1", "*20");
         Play.Until("Vertical=1", () => Play.Find("PlayerOne").transform.position.z > 6);
-        Play.Lines("Fire1");
+        Play.Lines("Fire1", "");
         Assert.Null(Play.Find("Wood(Clone)"));
         Assert.Equal(new Vector3(-6, 0, 7.5f), Play.Find("WorkedWood(Clone)").transform.position);
     }
@@ -100,7 +141,7 @@ public class HandsTests
         Play.Level();
         Play.Until("Vertical=1", () => Play.Find("PlayerOne").transform.position.z > 18);
         Play.Give(Play.Find("PickUpPlayerOne").GetComponent<ResourcePickUp>().metalIngot, "PickUpPlayerOne");
-        Play.Lines("Fire1", "*20", "Fire1");
+        Play.Lines("Fire1", "*20", "Fire1", "");
         Assert.Equal(new Vector3(8, 2.3f, 18), Play.Find("WorkedMetal(Clone)").transform.position);
     }
 
@@ -112,13 +153,13 @@ public class HandsTests
         BridgeBuilders builder = Play.Find("BridgeBuilderLeft").GetComponent<BridgeBuilders>();
         Play.Until("Vertical=1", () => hands.transform.position.z > 12);
         Play.Give(hands.woodPlench, "PickUpPlayerOne");
-        Play.Lines("Fire1", "*20", "Fire1");
+        Play.Lines("Fire1", "*20", "Fire1", "");
         Assert.True(builder.hasWood);
         Assert.Null(Play.Find("WorkedWood(Clone)"));
         Assert.Null(Play.Find("BridgePiece(Clone)"));
 
         Play.Give(hands.metalIngot, "PickUpPlayerOne");
-        Play.Lines("", "Fire1", "*20", "Fire1");
+        Play.Lines("", "Fire1", "*20", "Fire1", "");
         Assert.False(builder.hasWood);
         Assert.False(builder.hasMetal);
         Assert.Equal(new Vector3(-6, 0, 13.5f), Play.Find("BridgePiece(Clone)").transform.position);
@@ -132,7 +173,7 @@ public class HandsTests
         Play.Give(Play.Find("PickUpPlayerOne").GetComponent<ResourcePickUp>().bridge, "PickUpPlayerOne");
         Play.Lines("Fire1", "*20");
         Play.Until("Vertical=1", () => Play.Find("PlayerOne").transform.position.z > 24);
-        Play.Lines("Fire1");
+        Play.Lines("Fire1", "");
         Assert.False(bridge.brokenBridge.activeSelf);
         Assert.True(bridge.fixedBridge.activeSelf);
         Assert.Null(Play.Find("BridgePiece(Clone)"));

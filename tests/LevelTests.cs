@@ -66,7 +66,7 @@ public class LevelTests
         Assert.Equal(3, one.MovementspeedMax);
 
         Play.Until("Vertical=1", () => one.transform.position.z > 2.5f);
-        Play.Lines("Fire1");
+        Play.Lines("Fire1", "");
         Assert.Null(Play.Find("Battery"));
         Assert.Equal(60, one.currentStamina, 1);
         Assert.Equal(4, one.movementStart);

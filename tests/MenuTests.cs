@@ -40,18 +40,18 @@ public class MenuTests
     }
 
     [Fact]
-    public void HighlightMovesAndWrapsWithOnlyTheSelectedButtonRed()
+    public void HighlightMovesOneEntryAPressAndWrapsWithOnlyTheSelectedButtonRed()
     {
         Play.Menu();
         StartMenu startMenu = Play.Find("Menu").GetComponent<StartMenu>();
-        Play.Lines("Vertical=-1", "");
+        Play.Lines("Vertical=-1 *3", "");
         Assert.Equal(1, startMenu.currentButton);
         for (int i = 0; i < 4; i++)
         {
             Assert.Equal(i == 1 ? Color.red : Color.white, startMenu.buttons[i].color);
         }
 
-        Play.Lines("Vertical=1", "Vertical=1");
+        Play.Lines("Vertical=1", "", "Vertical=1");
         Assert.Equal(3, startMenu.currentButton);
         Play.Lines("Vertical=-1");
         Assert.Equal(0, startMenu.currentButton);

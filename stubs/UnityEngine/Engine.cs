@@ -30,6 +30,7 @@ namespace UnityEngine
         internal static List<GameObject> objects = new List<GameObject>();
         private static Dictionary<(BoxCollider, BoxCollider), bool> contacts = new Dictionary<(BoxCollider, BoxCollider), bool>();
         private static List<Routine> routines = new List<Routine>();
+        internal static List<GameObject> destroyed = new List<GameObject>();
         internal static bool stepping;
         private static int frame;
         private static double scaledTime;
@@ -43,6 +44,7 @@ namespace UnityEngine
             objects.Clear();
             contacts.Clear();
             routines.Clear();
+            destroyed.Clear();
             SceneManager.Clear();
             Input.Clear();
             Application.quitRequested = false;
@@ -70,10 +72,12 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Awake, Start, then while time runs FixedUpdate and the physics messages, then Update, then
-        /// the coroutines whose wait is over, then a scene load that was asked for.
+        /// Awake, Start, then while time runs FixedUpdate and the physics messages once for each
+        /// physics step (none in a frame shorter than a step, several in a longer one), then Update,
+        /// then the coroutines whose wait is over, then a scene load that was asked for, then the
+        /// objects destroyed in the frame leave.
         /// </summary>
-        public static void Step()
+        public static void Step(int physicsSteps = 1)
         {
             stepping = true;
             frame++;
@@ -88,7 +92,7 @@ namespace UnityEngine
                 behaviour.started = true;
                 Send(behaviour, "Start", null);
             }
-            if (Time.timeScale > 0)
+            for (int step = 0; step < physicsSteps && Time.timeScale > 0; step++)
             {
                 foreach (MonoBehaviour behaviour in Behaviours())
                 {
@@ -113,6 +117,11 @@ namespace UnityEngine
             }
             SceneManager.LoadPending();
             stepping = false;
+            foreach (GameObject gone in destroyed.ToList())
+            {
+                Object.Destroy(gone);
+            }
+            destroyed.Clear();
         }
 
         /// <summary>

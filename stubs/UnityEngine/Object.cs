@@ -43,10 +43,16 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Takes the object and its children out of the scene at once.
+        /// Takes the object and its children out of the scene at the end of the frame; outside a
+        /// frame, at once.
         /// </summary>
         public static void Destroy(GameObject obj)
         {
+            if (Engine.stepping)
+            {
+                Engine.destroyed.Add(obj);
+                return;
+            }
             Engine.Trace("destroy " + obj.name);
             foreach (GameObject gone in Engine.objects.Where(o => o.transform.IsUnder(obj.transform)).ToList())
             {
