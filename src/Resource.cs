@@ -76,7 +76,8 @@ public class Resource : MonoBehaviour
                 {
                     aM.PlaySound("Charge");
                     playerOneStamina.Eat();
-                    // Destroyed immediately, so nothing else holds a reference to it.
+                    // Destroyed at the end of the frame. The press reaches only one physics step,
+                    // so it is eaten once.
                     Destroy(gameObject);
                 }
 
