@@ -92,7 +92,7 @@ public class PlayerController2 : MonoBehaviour
         }
         // With no input, speed drops to zero and rotation is frozen so the body does not spin
         // while idle.
-        if (Input.GetAxisRaw("Horizontal2") == 0 && Input.GetAxisRaw("Horizontal2") == 0 && Input.GetAxisRaw("Vertical2") == 0 && Input.GetAxisRaw("Vertical2") == 0)
+        if (Input.GetAxisRaw("Horizontal2") == 0 && Input.GetAxisRaw("Vertical2") == 0)
         {
             Movementspeed = 0;
             Rigid.freezeRotation = true;
